@@ -1,0 +1,113 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.SceneManagement;
+using System;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+using UnityEngine.Purchasing;
+/// <summary>
+/// A large enemy that falls at a fixed inspector speed. When defeated, it adds points, may drop an
+/// item, and increases the saved "Object2" kill count.
+/// </summary>
+public class HugeBOSS : MonoBehaviour
+{
+    public Animator animr;
+
+    public float speed;
+
+    public GameObject blood;
+
+    public float pos;
+
+    private int btbSoundInt;
+
+    private bool isget;
+
+    private AudioSource audiSour;
+
+    public int fatInt;
+
+    public GameObject[] item;
+
+    public int hugeScore;
+
+    public float posX;
+
+    public float posY;
+
+    private void Start()
+    {
+        // Loaded here so that fatInt++ continues the saved total instead of starting again from
+        // zero.
+        fatInt = PlayerPrefs.GetInt("Object2");
+        btbSoundInt = PlayerPrefs.GetInt("BtbSoundInt");
+        audiSour = GetComponent<AudioSource>();
+        if (btbSoundInt == 1)
+        {
+            audiSour.enabled = false;
+        }
+        animr = GetComponent<Animator>();
+    }
+
+    private void Update()
+    {
+        base.transform.Translate(-Vector3.up * speed * Time.deltaTime);
+        if (base.transform.position.y < pos || base.transform.position.y > posY || base.transform.position.x > posX || base.transform.position.x < 0f - posX)
+        {
+            UnityEngine.Object.Destroy(base.gameObject);
+        }
+    }
+
+    /// <summary>
+    /// Called by name from outside this class, presumably by an animation event when the death
+    /// animation ends.
+    /// </summary>
+    public void WaitAnitionFinish()
+    {
+        Score.score += hugeScore;
+        if (SceneManager.GetActiveScene().name == "TimeMode")
+        {
+            // In TimeMode it drops one random entry from item. In Survival it always drops
+            // item[0]. Other scenes get no drop. An empty item array throws in either mode.
+            int index = UnityEngine.Random.Range(0, item.Length);
+            UnityEngine.Object.Instantiate(item[index], base.transform.position, base.transform.rotation);
+        }
+        else if (SceneManager.GetActiveScene().name == "Survival")
+        {
+            UnityEngine.Object.Instantiate(item[0], base.transform.position, base.transform.rotation);
+        }
+        fatInt++;
+        PlayerPrefs.SetInt("Object2", fatInt);
+        // The blood effect spawns at the first child's position, so the prefab needs at least one
+        // child.
+        UnityEngine.Object.Instantiate(blood, base.transform.GetChild(0).transform.gameObject.transform.position, base.transform.rotation);
+        animr.enabled = false;
+        if (!isget)
+        {
+            btbSoundInt = PlayerPrefs.GetInt("BtbSoundInt");
+        }
+        if (btbSoundInt == 0)
+        {
+            audiSour.enabled = true;
+            audiSour.Play();
+            btbSoundInt = 1;
+            isget = true;
+        }
+        else
+        {
+            audiSour.enabled = false;
+        }
+        StartCoroutine(DelayDestroy());
+
+        // Stops the fall so the 0.4 s before destruction doesn't carry the object off screen.
+        speed = 0f;
+    }
+
+    private IEnumerator DelayDestroy()
+    {
+        yield return new WaitForSeconds(0.4f);
+        UnityEngine.Object.Destroy(base.gameObject);
+    }
+}

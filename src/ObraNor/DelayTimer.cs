@@ -1,0 +1,11 @@
+namespace ObraNor
+{
+    /// <summary>
+    /// Leading underscores are needed because identifiers cannot start with a digit.
+    /// </summary>
+    public enum DelayTimer{
+        _30Minute,
+        _1Day,
+        _3Days
+    }
+}

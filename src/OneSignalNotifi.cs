@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class OneSignalNotifi : MonoBehaviour {
+    static OneSignal.NotificationOpened logOSOpenedHandler;
+
+    void Start()
+    {
+        OneSignal.StartInit("YOUR_ONESIGNAL_APP_ID")
+            .HandleNotificationOpened(HandleNotificationOpened)
+            .EndInit();
+
+        OneSignal.inFocusDisplayType = OneSignal.OSInFocusDisplayOption.Notification;
+    }
+
+    private static void HandleNotificationOpened(OSNotificationOpenedResult result)
+    {
+
+    }
+}
