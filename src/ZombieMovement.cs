@@ -37,7 +37,7 @@ public class ZombieMovement : MonoBehaviour
     {
         // The static flag is set by the active manager just before it spawns a wave, so it must be
         // read in Start, during that spawn.
-        if (SpawmTranformAuto.isdirection || SurvivalManager.isdirection)
+        if (SpawmTranformAuto.isdirection || SurvivalManager.isdirection || TimerModeManager.isdirection)
         {
             randomRightLeft = Random.Range(0, 2);
             if (randomRightLeft == 0)

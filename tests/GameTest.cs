@@ -1,0 +1,43 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts from a fresh install: the engine stand-in reset, the game's statics back to
+// their first values, the scenes registered as the example host registers them.
+public abstract class GameTest
+{
+    protected GameTest()
+    {
+        UnityHost.Reset();
+        foreach (var type in typeof(UIManager).Assembly.GetTypes())
+        {
+            if (type.ContainsGenericParameters || type.Namespace?.StartsWith("UnityEngine") == true) continue;
+            foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (f.IsLiteral) continue;
+                if (f.GetValue(null) is IList list && !(list is Array)) list.Clear();
+                else if (!f.IsInitOnly && f.FieldType != typeof(string))
+                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            }
+        }
+        UIManager.countMeat = UIManager.countLighting = UIManager.countBomb = 3;
+        UnityEngine.Random.InitState(7);
+        Scenes.Register();
+    }
+
+    // The load takes effect at the end of the frame; the next frame starts the new scene.
+    protected static void Load(string scene)
+    {
+        SceneManager.LoadScene(scene);
+        UnityHost.Step(Player.Frame);
+        UnityHost.Step(Player.Frame);
+    }
+
+    protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+    protected static void Wait(float seconds) => Player.Wait(seconds);
+}
