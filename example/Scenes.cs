@@ -219,10 +219,17 @@ public static class Scenes
         (hearts.spawmm, hearts.levelNext, hearts.canvasMusic) = (manager, levelUp, canvas);
         hearts.heart = Children("Heart", c, 3, true);
         foreach (var h in hearts.heart) h.AddComponent<Animator>();
-        var stars = Children("Star", hearts.levelClearDialog.transform, 3, true);
-        foreach (var s in stars) s.AddComponent<AudioSource>();
-        (hearts.start11, hearts.start22, hearts.start33) = (stars[0], stars[1], stars[2]);
         hearts.scoreDead = Label("ScoreDead", hearts.levelClearDialog.transform);
+        var x2brain = Make("X2Brain", hearts.levelClearDialog.transform);
+        // The clear dialog's star clips light each star through Start1.SetAc.
+        hearts.levelClearDialog.AddComponent<Start1>();
+        var stars = Children("Star", Make("Stars", hearts.levelClearDialog.transform).transform, 3, true);
+        foreach (var star in stars)
+        {
+            star.AddComponent<AudioSource>();
+            Make("Lit", star.transform, null, false);
+        }
+        (hearts.start11, hearts.start22, hearts.start33) = (stars[0], stars[1], stars[2]);
         hearts.timerTXT = Label("Timer", c);
         hearts.scoreNow = Label("ScoreNow", c);
         hearts.dialogBONUS = Make("Bonus", c, null, false);
@@ -239,6 +246,8 @@ public static class Scenes
         {
             var label = Make("Combo" + i, c, null, false);
             Label("Count", label.transform);
+            // The label's pop clip hides it at its end.
+            label.AddComponent<SetFalse>();
             return (RectTransform)label.transform;
         }).ToArray();
 
@@ -258,10 +267,12 @@ public static class Scenes
         story.BG = Make("BG", bg.transform).AddComponent<Image>();
         story.Dialog = Children("Tutorial", c, 7, false);
         story.missions = Make("Missions", c, null, false);
-        story.x2brain = Make("X2Brain", hearts.levelClearDialog.transform);
+        story.x2brain = x2brain;
         story.lucky = Make("Lucky", c, null, false);
         story.BuyCoinsPopup = Make("BuyCoins", c, null, false);
+        // The rate dialog asks for the store's rate prompt when it starts.
         story.rate = Make("RateDialog", c, null, false);
+        story.rate.AddComponent<TestCode>();
         story.shop = Make("ShopDialog", c, null, false);
 
         var meatPoint = Make("MeatPoint");

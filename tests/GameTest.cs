@@ -38,6 +38,18 @@ public abstract class GameTest
         UnityHost.Step(Player.Frame);
     }
 
+    // An object under root by name, active or not.
+    protected static GameObject Named(GameObject root, string name)
+    {
+        if (root.name == name) return root;
+        for (int i = 0; i < root.transform.childCount; i++)
+        {
+            var found = Named(root.transform.GetChild(i).gameObject, name);
+            if (found != null) return found;
+        }
+        return null;
+    }
+
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
     protected static void Wait(float seconds) => Player.Wait(seconds);
 }
