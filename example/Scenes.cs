@@ -296,6 +296,8 @@ public static class Scenes
             item.audiClip = new AudioClip[3];
         }
         Make("ItemManager").AddComponent<ItemManager>();
+        // The in-game shop and lucky dialogs buy through the scene's own Purchaser.
+        Make("Purchaser").AddComponent<Purchaser>();
         Make("DialogCall").AddComponent<DialogCall>();
         Make("FortuneWheel").AddComponent<FortuneWheelManager>();
     }

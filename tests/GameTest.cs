@@ -50,6 +50,23 @@ public abstract class GameTest
         return null;
     }
 
+    // A level from the table, as ChooseLevel starts it; the ad stand-in comes from the menu.
+    protected static SpawmTranformAuto PlayLevel(int level)
+    {
+        Load("Start");
+        UIManager.level = level;
+        Load("Level");
+        return Find<SpawmTranformAuto>();
+    }
+
+    // An enemy made from the scene's prefab, as the spawners make them, started on the next frame.
+    protected static GameObject Spawn(GameObject prefab, float x, float y)
+    {
+        var enemy = UnityEngine.Object.Instantiate(prefab, new Vector3(x, y, 0), Quaternion.identity);
+        UnityHost.Step(Player.Frame);
+        return enemy;
+    }
+
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
     protected static void Wait(float seconds) => Player.Wait(seconds);
 }
