@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -54,6 +55,8 @@ public abstract class GameTest
     protected static SpawmTranformAuto PlayLevel(int level)
     {
         Load("Start");
+        Find<UIManager>().tableLevel.SetActive(true);
+        UnityHost.Step(Player.Frame);
         UIManager.level = level;
         Load("Level");
         return Find<SpawmTranformAuto>();
@@ -65,6 +68,23 @@ public abstract class GameTest
         var enemy = UnityEngine.Object.Instantiate(prefab, new Vector3(x, y, 0), Quaternion.identity);
         UnityHost.Step(Player.Frame);
         return enemy;
+    }
+
+    protected static GameObject[] Enemies()
+        => UnityEngine.Object.FindObjectsOfType(typeof(GameObject)).Cast<GameObject>().Where(g => Player.Enemies.Contains(g.tag) || g.tag == "Child").ToArray();
+
+    // Every enemy on the field gone at the end of this frame, as if killed.
+    protected static void ClearField()
+    {
+        foreach (var enemy in Enemies()) UnityEngine.Object.Destroy(enemy);
+    }
+
+    // The field cleared; the spawner sees it clear on the next frame.
+    protected static void NextWave()
+    {
+        ClearField();
+        UnityHost.Step(Player.Frame);
+        UnityHost.Step(Player.Frame);
     }
 
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
