@@ -45,6 +45,7 @@ else
     Player.DismissDialogs();
     int kills = Player.PlayRound(600);
     var hearts = CheckHeart.instanceCheckHeart;
+    if (!hearts.levelClearDialog.activeSelf && !hearts.gameOverLevelDialog.activeSelf) Console.WriteLine("Stopped after 600 s of play, the round still going.");
     Console.WriteLine($"Kills {kills}, hearts lost {CheckHeart.myheart}, score {Score.score}, coins {Score.coinScore}");
     if (scene == "Level")
     {
@@ -61,5 +62,12 @@ else
     {
         Console.WriteLine($"Time left {CheckHeart.timerDefault}, best {PlayerPrefs.GetInt("highScoreTimeMode")}");
     }
+}
+// Back to the menu, as the player would before leaving the game.
+var story = UnityEngine.Object.FindObjectOfType<UIStoryManager>();
+if (story != null)
+{
+    if (scene == "Level") story.MenuLevel(); else story.MenuGameSurvival();
+    Player.Wait(1f);
 }
 UnityHost.Quit();

@@ -260,6 +260,7 @@ public static class Scenes
         var storyObject = Make("UIStoryManager");
         storyObject.AddComponent<AudioSource>();
         var story = storyObject.AddComponent<UIStoryManager>();
+        Make("Pressed", Button("PauseButton", c).transform, null, false);
         story.pauseDialog = Panel("Pause", c);
         var sound = SettingButtons(story.pauseDialog.transform);
         (story.BgSoundChild, story.BtbSoundChild, story.VibrateChild) = (sound[0], sound[1], sound[2]);

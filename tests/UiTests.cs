@@ -15,7 +15,10 @@ public class UiTests : GameTest
         var zombie = Spawn(spawner.allZombie[0], 0, 0);
         var story = Find<UIStoryManager>();
         var bg = GameObject.FindGameObjectWithTag("BGCanvas").GetComponent<Canvas>();
-        story.Pause(story.pauseDialog);
+        var pressed = Named(GameObject.FindGameObjectWithTag("Canvas"), "PauseButton").transform.GetChild(0).gameObject;
+        story.ButtonDown(pressed);
+        story.Pause(pressed);
+        Assert.False(pressed.activeSelf);
         Assert.True(story.pauseDialog.activeSelf);
         Assert.Equal((0f, "4", true), (Time.timeScale, bg.sortingLayerName, AudioListener.pause));
         float y = zombie.transform.position.y;
