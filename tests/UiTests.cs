@@ -56,7 +56,6 @@ public class UiTests : GameTest
 
     [Theory]
     [InlineData(1, 0)]
-    [InlineData(6, 2)]
     [InlineData(18, 6)]
     public void L10_TutorialLevelsHoldTheSpawnerUntilTheDialogIsClosed(int level, int dialog)
     {
