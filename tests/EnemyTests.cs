@@ -119,14 +119,21 @@ public class EnemyTests : GameTest
         Enter("Level");
         var prefab = Find<SpawmTranformAuto>().allZombie[0];
         SpawmTranformAuto.isdirection = true;
+        var dog = UnityEngine.Object.Instantiate(Find<SpawmTranformAuto>().dogObject, new Vector3(0, 2, 0), Quaternion.identity).GetComponent<DogBOSS>();
         var runner = Spawn(prefab, 0, 4).GetComponent<ZombieMovement>();
         var bumped = Spawn(prefab, -2, 0).GetComponent<ZombieMovement>();
         SpawmTranformAuto.isdirection = false;
-        float sign = Math.Sign(runner.direction.x);
-        for (int i = 0; i < 300 && Math.Sign(runner.direction.x) == sign; i++) UnityHost.Step(Player.Frame);
+        float sign = Math.Sign(runner.direction.x), dogSign = Math.Sign(dog.direction.x);
+        Assert.NotEqual(0, dogSign);
+        for (int i = 0; i < 300 && (Math.Sign(runner.direction.x) == sign || Math.Sign(dog.direction.x) == dogSign); i++)
+        {
+            float before = runner.direction.x;
+            UnityHost.Step(Player.Frame);
+            if (before != runner.direction.x) Assert.InRange(Math.Abs(runner.transform.position.x), 2.7f, 2.8f);
+        }
+        Assert.Equal(-dogSign, Math.Sign(dog.direction.x));
         Assert.Equal(-sign, Math.Sign(runner.direction.x));
         float x = runner.transform.position.x;
-        Assert.InRange(Math.Abs(x), 2.7f, 2.8f);
         Wait(0.2f);
         Assert.True(Math.Abs(runner.transform.position.x) < Math.Abs(x));
 
