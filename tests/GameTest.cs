@@ -3,6 +3,7 @@ using System.Collections;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -86,6 +87,9 @@ public abstract class GameTest
         UnityHost.Step(Player.Frame);
         UnityHost.Step(Player.Frame);
     }
+
+    // What the store would hand the listener for a paid product; only a test makes one.
+    protected static PurchaseEventArgs Paid(string id) => new PurchaseEventArgs(new Product(new ProductDefinition(id, ProductType.Consumable)));
 
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
     protected static void Wait(float seconds) => Player.Wait(seconds);

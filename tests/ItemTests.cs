@@ -145,8 +145,6 @@ public class ItemTests : GameTest
         Assert.Equal(300, PlayerPrefs.GetInt("coinScore"));
     }
 
-    static PurchaseEventArgs Paid(string id) => new PurchaseEventArgs(new Product(new ProductDefinition(id, ProductType.Consumable)));
-
     [Fact]
     public void L12_InGameShopAndCoinPurchasesAddBoostersAndCoins()
     {

@@ -237,8 +237,6 @@ public class MenuTests : GameTest
         Assert.Equal(1f, menu.countMeatTxt.transform.localScale.x);
     }
 
-    static PurchaseEventArgs Paid(string id) => new PurchaseEventArgs(new Product(new ProductDefinition(id, ProductType.Consumable)));
-
     [Fact]
     public void M7_TheStoreAnswersUnpaidAndAProcessedPurchaseAddsTheEntrysBrains()
     {
