@@ -104,10 +104,7 @@ public static class Scenes
 
         var achievements = Panel("Achievements", c);
         Badges(achievements.AddComponent<AchivementManager>(), achievements.transform, true);
-        var badges = Make("GameManager");
-        var game = badges.AddComponent<GameManager>();
-        Badges(game, c, false);
-        game.tempObjectInt = new int[10];
+        BadgeFlashes(c);
 
         Make("Purchaser").AddComponent<Purchaser>();
         Make("Notifications").AddComponent<Assets.SimpleAndroidNotifications.NotificationExample>();
@@ -124,6 +121,14 @@ public static class Scenes
             manager.GetType().GetField(steps).SetValue(manager, new[] { 10, 50, 100 });
         }
         manager.GetType().GetField("ObjectInt").SetValue(manager, new int[10]);
+    }
+
+    // GameManager flashes a badge, hidden until then, when a counter reaches its threshold.
+    static void BadgeFlashes(Transform canvas)
+    {
+        var game = Make("GameManager").AddComponent<GameManager>();
+        Badges(game, canvas, false);
+        game.tempObjectInt = new int[10];
     }
 
     // ---- Level, Survival and TimeMode ----
@@ -208,7 +213,8 @@ public static class Scenes
             (s.defaultThenTranform, s.tempList) = (new List<GameObject>(), new List<int>());
         }
 
-        var heartLine = Make("CheckHeart");
+        // Tagged so that the boosters do not take the line for a burrowed (untagged) ghost.
+        var heartLine = Make("CheckHeart", null, "CheckHeart");
         heartLine.transform.position = new Vector3(0, -4.5f, 0);
         var line = heartLine.AddComponent<BoxCollider2D>();
         (line.size, line.isTrigger) = (new Vector2(8, 0.6f), true);
@@ -301,6 +307,7 @@ public static class Scenes
         Make("Purchaser").AddComponent<Purchaser>();
         Make("DialogCall").AddComponent<DialogCall>();
         Make("FortuneWheel").AddComponent<FortuneWheelManager>();
+        BadgeFlashes(c);
     }
 
     // ---- pieces ----

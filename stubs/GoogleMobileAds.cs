@@ -26,7 +26,8 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
         }
         instance = this;
         DontDestroyOnLoad(gameObject);
-        bannerShown = true;
+        // No banner once no-ads has been bought ("buyiapok" saved by Purchaser).
+        bannerShown = PlayerPrefs.GetInt("buyiapok") != 1;
     }
 
     public void RequestInterstitial() => interstitialReady = !allDestroyed;

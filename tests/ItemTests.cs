@@ -52,6 +52,14 @@ public class ItemTests : GameTest
         Assert.Equal(20, Score.score);
         Assert.Equal((2, 1), (PlayerPrefs.GetInt("countLighting"), PlayerPrefs.GetInt("Object6")));
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType(typeof(DestroyObject)).Length);
+
+        // Dropped at the buttons' height, its band takes in the heart line, which is no ghost.
+        Wait(1.6f);
+        var button = Button("Lightingbtb");
+        Player.Drag(button, button.transform.position);
+        Wait(0.2f);
+        Assert.Equal(1, PlayerPrefs.GetInt("countLighting"));
+        Assert.Empty(UnityHost.Errors);
     }
 
     [Fact]

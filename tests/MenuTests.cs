@@ -288,22 +288,23 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M8_ReachingAThresholdFlashesItsBadgeButJumpingOverItDoesNot()
+    public void M8_TheTenthZombieKillInALevelFlashesItsBadgeAndTheEleventhDoesNot()
     {
-        var menu = OpenMenu();
-        var badges = Find<GameManager>();
-        menu.BuyItem(5);
-        menu.BuyItem(5);
-        UnityHost.Step(Player.Frame);
-        Assert.True(badges.useBrain[0].activeSelf);
-        Wait(1.3f);
-        Assert.False(badges.useBrain[0].activeSelf);
-        menu.BuyItem(15);
-        menu.BuyItem(15);
-        menu.BuyItem(15);
-        UnityHost.Step(Player.Frame);
-        Assert.Equal(55, PlayerPrefs.GetInt("Object9"));
-        Assert.False(badges.useBrain[1].activeSelf);
+        PlayerPrefs.SetInt("Object0", 8);
+        var spawner = PlayLevel(4);
+        ClearField();
+        var badge = Find<GameManager>().zombie[0];
+        bool[] flashed = Enumerable.Range(9, 3).Select(kill =>
+        {
+            Player.Tap(Spawn(spawner.allZombie[0], 0, 0).transform.position);
+            UnityHost.Step(Player.Frame);
+            bool shown = badge.activeSelf;
+            Wait(1.3f);
+            return shown;
+        }).ToArray();
+        Assert.Equal(new[] { false, true, false }, flashed);
+        Assert.False(badge.activeSelf);
+        Assert.Equal(11, PlayerPrefs.GetInt("Object0"));
     }
 
     [Fact]
