@@ -17,6 +17,5 @@ public class FortuneWheelManager : MonoBehaviour
     {
         Score.coinScore += coins;
         PlayerPrefs.SetInt("coinScore", Score.coinScore);
-        Score.coinScore = PlayerPrefs.GetInt("coinScore", Score.coinScore);
     }
 }
