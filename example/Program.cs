@@ -25,7 +25,9 @@ else
 {
     menu.LoadTableLevel(menu.chooseMode.transform.GetChild(0).gameObject);
     Player.Wait(0.3f);
-    menu.ChooseLevel(menu.tableLevel.transform.GetChild(ActiveLevelBtb.currentLevel - 1).gameObject);
+    // With every level cleared the newest is past the table; the last one is played again.
+    int newest = Math.Min(ActiveLevelBtb.currentLevel, menu.tableLevel.transform.childCount);
+    menu.ChooseLevel(menu.tableLevel.transform.GetChild(newest - 1).gameObject);
     Player.Wait(0.8f);
 }
 if (menu != null && menu.buyItemDialog.activeSelf)

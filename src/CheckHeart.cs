@@ -96,14 +96,13 @@ public class CheckHeart : MonoBehaviour {
 			minute = timerDefault / 60;
 			second = timerDefault - (minute * 60);  
 			timerTXT.text = minute.ToString () + ":" + second.ToString ();
+			StartCoroutine (Timer (1f));
 		}
-		StartCoroutine (Timer (1f));
 	}
 
 	/// <summary>
 	/// Counts timerDefault down once per delay. In the last 10 seconds the text turns red and
-	/// pulses, which adds 0.13 s to each tick. In modes other than TimeMode, timerDefault keeps
-	/// whatever value was last set.
+	/// pulses, which adds 0.13 s to each tick. It runs in TimeMode only.
 	/// </summary>
 	IEnumerator Timer (float delay)
 	{

@@ -106,8 +106,8 @@ public class EachItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         int b = UIManager.countMeat;
         PlayerPrefs.SetInt("countMeat", UIManager.countMeat);
         UIManager.countMeat = PlayerPrefs.GetInt("countMeat", UIManager.countMeat);
-        // Passes b + 1 because the label is floored and the lerp stops before t reaches 1; with a
-        // total of 3 it shows 0, 1, 2 and ends on 3.
+        // Passes b + 1 because the label is floored; with a total of 3 it shows 0, 1, 2 and ends
+        // on 3.
         StartCoroutine(UpdateiTeamsAmount(a, b+1, currentMeatTxt));
     }
     public void LuckyTangtLigh(int ligh)
@@ -129,8 +129,7 @@ public class EachItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         StartCoroutine(UpdateiTeamsAmount(a, b + 1, currentBombTxt));
     }
     /// <summary>
-    /// Runs for about 0.5 s; the last shown value is floor of the value just before enditem, so
-    /// callers pass the target plus one.
+    /// Runs for about 0.5 s and ends on enditem - 1, so callers pass the target plus one.
     /// </summary>
     IEnumerator UpdateiTeamsAmount(int startitem, int enditem, Text textitem)
     {
@@ -141,6 +140,7 @@ public class EachItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
             elapsedTime += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
+        textitem.text = (enditem - 1).ToString();
     }
     public void OnBeginDrag(PointerEventData eventData)
     {
@@ -200,9 +200,8 @@ public class EachItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 
     public void OnDrag(PointerEventData eventData)
     {
-        // Indexing throws if OnBeginDrag added no entry for this pointer, such as when stock was
-        // zero.
-        if (m_DraggingIcons[eventData.pointerId] != null)
+        // OnBeginDrag adds no entry for this pointer when stock was zero.
+        if (m_DraggingIcons.ContainsKey(eventData.pointerId) && m_DraggingIcons[eventData.pointerId] != null)
             SetDraggedPosition(eventData);
     }
 
@@ -226,7 +225,7 @@ public class EachItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
     public void OnEndDrag(PointerEventData eventData)
     {
 
-        if (m_DraggingIcons[eventData.pointerId] != null)
+        if (m_DraggingIcons.ContainsKey(eventData.pointerId) && m_DraggingIcons[eventData.pointerId] != null)
         {
             switch (chooseItem)
             {

@@ -153,7 +153,7 @@ public class GameManager: MonoBehaviour {
 		/// overriding Awake must call base.Awake().
 		/// </summary>
 		public virtual void Awake() {
-			if(instance == null) {
+			if(instance == null || instance == this) {
 				instance = this as T;
 				DontDestroyOnLoad(gameObject);
 			}else {

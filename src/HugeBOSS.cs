@@ -78,6 +78,8 @@ public class HugeBOSS : MonoBehaviour
         {
             UnityEngine.Object.Instantiate(item[0], base.transform.position, base.transform.rotation);
         }
+        // Read again, as another Huge may have died since Start.
+        fatInt = PlayerPrefs.GetInt("Object2");
         fatInt++;
         PlayerPrefs.SetInt("Object2", fatInt);
         // The blood effect spawns at the first child's position, so the prefab needs at least one

@@ -24,7 +24,7 @@ public class Score : MonoBehaviour {
 		GetInt (survivalInt, "survival");
 		GetInt (timeRushInt, "timerush");
 		highScore = PlayerPrefs.GetInt ("highScore" + SceneManager.GetActiveScene ().name,highScore);
-		txtHighScore.text = newHighScore.ToString ();
+		txtHighScore.text = highScore.ToString ();
 		coinScore = PlayerPrefs.GetInt ("coinScore", coinScore);
 	}
 	// Update is called once per frame

@@ -224,6 +224,7 @@ public class SpawmTranformAuto : MonoBehaviour
                 }
 
                 defaultThenTranform[tranformThen] = null;
+                tempList.Remove(tranformThen);
                 timesObject = Random.Range(levelManager.minZombieInt, levelManager.maxZombieInt);
                 // The type is drawn once per wave, so every follow-up regular enemy shares it.
                 // Only the first enemy uses randomZombie.

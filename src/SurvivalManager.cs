@@ -90,7 +90,7 @@ public class SurvivalManager : MonoBehaviour
         // 3, so randomInstanBoss ranges over 0..2.
         if (currentLevelSurvival %3== 0 && !isCrease)
         {
-            chiSoLevel = currentLevelSurvival / 2;
+            chiSoLevel = Mathf.Min(currentLevelSurvival / 2, allBoss.Length);
             minspeed++;
             maxspeed++;
             maxWave++;
@@ -205,6 +205,7 @@ public class SurvivalManager : MonoBehaviour
                 // Occupied slots are set to null so the neighbour search never places two enemies
                 // on one point.
                 defaultThenTranform[tranformThen] = null;
+                tempList.Remove(tranformThen);
                 timesObject = Random.Range(minZombie, maxZombie);
 
                 int chiSoRanDom = Random.Range(0, allZombie.Count);

@@ -145,6 +145,7 @@ public class TimerModeManager : MonoBehaviour
 
 
             defaultThenTranform[tranformThen] = null;
+            tempList.Remove(tranformThen);
             timesObject = Random.Range(minZombie, maxZombie);
 
             int chiSoRanDom = Random.Range(0, allZombie.Count);

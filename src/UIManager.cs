@@ -329,7 +329,7 @@ public class UIManager : MonoBehaviour
         string address = "feedback@mail.example";
         string title = "Zombie Smacker Feedback";
         string text = "Please send us your advise: ";
-        string strMailto = "mailto:" + address + "?subject=" + title + "&body=" + text;
+        string strMailto = "mailto:" + address + "?subject=" + System.Uri.EscapeDataString(title) + "&body=" + System.Uri.EscapeDataString(text);
         Application.OpenURL(strMailto);
     }
 
@@ -658,10 +658,7 @@ public class UIManager : MonoBehaviour
             yield return new WaitForSeconds(1f);
             a.SetActive(true);
             set2.SetActive(false);
-            if (BtbSoundInt != 0)
-            {
-                set1.GetComponent<AudioSource>().enabled = false;
-            }
+            set1.GetComponent<AudioSource>().enabled = BtbSoundInt == 0;
             set1.SetActive(true);
 
             yield return new WaitForSeconds(0.5f);
@@ -672,10 +669,7 @@ public class UIManager : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
             a.SetActive(false);
             set2.SetActive(true);
-            if (BtbSoundInt != 0)
-            {
-                set2.GetComponent<AudioSource>().enabled = false;
-            }
+            set2.GetComponent<AudioSource>().enabled = BtbSoundInt == 0;
             yield return new WaitForSeconds(1f);
         }
     }

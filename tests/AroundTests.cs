@@ -121,6 +121,8 @@ public class AroundTests : GameTest
     }
 
     class Keeper : GameManager.Singleton<Keeper> { }
+    class Early : GameManager.Singleton<Early> { }
+    class EarlyReader : MonoBehaviour { void Awake() => Assert.NotNull(Early.Instance); }
 
     [Fact]
     public void O5_SingletonIsFoundOrMadeAndTheFirstOneOutlivesSceneLoads()
@@ -134,6 +136,16 @@ public class AroundTests : GameTest
         Assert.True(second == null);
         Assert.True(keeper != null);
         Assert.Same(keeper, Keeper.Instance);
+        // Read by another script's Awake before its own Awake, the scene's one is kept.
+        UnityHost.RegisterScene("Early", () =>
+        {
+            new GameObject("Reader").AddComponent<EarlyReader>();
+            new GameObject("Early").AddComponent<Early>();
+        });
+        Load("Early");
+        var early = Find<Early>();
+        Assert.True(early != null);
+        Assert.Same(early, Early.Instance);
     }
 
     [Fact]
@@ -152,6 +164,9 @@ public class AroundTests : GameTest
         Assert.InRange(int.Parse(items.currentBombTxt.text), 0, 7);
         Wait(0.6f);
         Assert.Equal("8", items.currentBombTxt.text);
+        items.LuckyTangMeat(60);
+        Wait(0.6f);
+        Assert.Equal("64", items.currentMeatTxt.text);
     }
 
     [Fact]

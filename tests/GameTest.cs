@@ -88,6 +88,15 @@ public abstract class GameTest
         UnityHost.Step(Player.Frame);
     }
 
+    // The next wave, drawn from a fixed seed.
+    protected static void SeededWave(int seed)
+    {
+        ClearField();
+        UnityHost.Step(Player.Frame);
+        UnityEngine.Random.InitState(seed);
+        UnityHost.Step(Player.Frame);
+    }
+
     // What the store would hand the listener for a paid product; only a test makes one.
     protected static PurchaseEventArgs Paid(string id) => new PurchaseEventArgs(new Product(new ProductDefinition(id, ProductType.Consumable)));
 

@@ -68,6 +68,19 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
+    public void L2_AHugeWaveFillsTheHalfItLeavesOpen()
+    {
+        // Seed 664 draws a Huge wave whose first follow-up lands on the front slot drawn for it.
+        PlayLevel(20);
+        Player.DismissDialogs();
+        UnityHost.Step(Player.Frame);
+        SeededWave(664);
+        Assert.NotNull(GameObject.FindGameObjectWithTag("Huge"));
+        Assert.True(Enemies().Length > 1);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
     public void L3_TapsKillScoreAndChainCombos()
     {
         var spawner = PlayLevel(4);

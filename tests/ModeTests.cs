@@ -55,6 +55,21 @@ public class ModeTests : GameTest
     }
 
     [Fact]
+    public void S1_LateLevelsSpawnHugeWavesAndBossesWhole()
+    {
+        // Seed 664 draws a Huge wave at level 12 whose first follow-up lands on the front slot
+        // drawn for it; seed 1 draws bosses at level 15, where level / 2 passes the boss list.
+        foreach (var (level, seed) in new[] { (12, 664), (15, 1) })
+        {
+            Enter("Survival");
+            Find<SurvivalManager>().currentLevelSurvival = level;
+            SeededWave(seed);
+            Assert.True(Enemies().Length > 1);
+        }
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
     public void S2_SurvivalEndsOnTheThirdHeartAndSavesCoinsBestScoreAndTopList()
     {
         PlayerPrefs.SetInt("coinScore", 30);
@@ -133,6 +148,12 @@ public class ModeTests : GameTest
         Assert.False(hearts.spawmm.activeSelf);
         Assert.True(hearts.gameOverLevelDialog.activeSelf);
         Assert.Equal(0, CheckHeart.myheart);
+        // A round left early keeps its seconds; the level played next runs no clock.
+        Enter("TimeMode");
+        Wait(2f);
+        PlayLevel(4);
+        Wait(2f);
+        Assert.Equal(88, CheckHeart.timerDefault);
     }
 
     [Fact]
@@ -172,7 +193,12 @@ public class ModeTests : GameTest
                     huge = GameObject.FindGameObjectWithTag("Huge") != null;
                 }
                 Assert.True(huge);
+                // Seed 664 draws a Huge wave whose first follow-up lands on the front slot drawn for it.
+                SeededWave(664);
+                Assert.NotNull(GameObject.FindGameObjectWithTag("Huge"));
+                Assert.True(Enemies().Length > 1);
             }
         }
+        Assert.Empty(UnityHost.Errors);
     }
 }

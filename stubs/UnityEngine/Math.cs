@@ -68,6 +68,7 @@ namespace UnityEngine
         public static float Round(float f) => (float)Math.Round(f);
         public static float Floor(float f) => (float)Math.Floor(f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp(t, 0, 1);
+        public static int Min(int a, int b) => Math.Min(a, b);
     }
 
     public static class Random
