@@ -39,9 +39,6 @@ public class HugeBOSS : MonoBehaviour
 
     private void Start()
     {
-        // Loaded here so that fatInt++ continues the saved total instead of starting again from
-        // zero.
-        fatInt = PlayerPrefs.GetInt("Object2");
         btbSoundInt = PlayerPrefs.GetInt("BtbSoundInt");
         audiSour = GetComponent<AudioSource>();
         if (btbSoundInt == 1)
@@ -78,7 +75,8 @@ public class HugeBOSS : MonoBehaviour
         {
             UnityEngine.Object.Instantiate(item[0], base.transform.position, base.transform.rotation);
         }
-        // Read again, as another Huge may have died since Start.
+        // Loaded at death, so fatInt++ continues the saved total, including kills by another Huge
+        // alive at the same time.
         fatInt = PlayerPrefs.GetInt("Object2");
         fatInt++;
         PlayerPrefs.SetInt("Object2", fatInt);
