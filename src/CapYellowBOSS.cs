@@ -43,7 +43,7 @@ public class CapYellowBOSS : MonoBehaviour
         anim = GetComponent<Animator>();
         // Each cap hides at its own depth between minValue and maxValue.
         delayPosition = Random.Range(minValue, maxValue);
-        if (base.gameObject.activeInHierarchy)
+        if (gameObject.activeInHierarchy)
         {
             if (SceneManager.GetActiveScene().name == "Level")
             {
@@ -65,16 +65,16 @@ public class CapYellowBOSS : MonoBehaviour
 
     private void Update()
     {
-        if (base.transform.position.y < pos || base.transform.position.y > posY || base.transform.position.x > posX || base.transform.position.x < 0f - posX)
+        if (transform.position.y < pos || transform.position.y > posY || transform.position.x > posX || transform.position.x < -posX)
         {
-            Destroy(base.gameObject);
+            Destroy(gameObject);
         }
-        base.transform.Translate(-Vector3.up * (float)speed * Time.deltaTime);
+        transform.Translate(-Vector3.up * speed * Time.deltaTime);
         // isPosition makes the cap hide only once.
-        if (base.gameObject.transform.position.y < 0f - delayPosition && !isPosition)
+        if (transform.position.y < -delayPosition && !isPosition)
         {
             anim.SetBool("isHide", true);
-            base.gameObject.tag = "CapYelloww";
+            gameObject.tag = "CapYelloww";
             StartCoroutine(DelayShow());
             isPosition = true;
         }
@@ -84,6 +84,6 @@ public class CapYellowBOSS : MonoBehaviour
     {
         yield return new WaitForSeconds(timerDelay);
         anim.SetBool("isHide", false);
-        base.gameObject.tag = "CapYellow";
+        gameObject.tag = "CapYellow";
     }
 }

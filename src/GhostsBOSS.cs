@@ -17,48 +17,48 @@ public class GhostsBOSS : CapYellowBOSS
 
     public float maxX;
 
-    private Animator anima;
+    private Animator anim;
 
     public GameObject cadaverr;
 
     public GameObject bloodd;
 
-    private GameObject reeSpawm;
+    private GameObject reSpawm;
 
-    private int btbSoundIntt;
+    private int btbSoundInt;
 
-    private AudioSource audiSourc;
+    private AudioSource audiSour;
 
     private void Start()
     {
-        btbSoundIntt = PlayerPrefs.GetInt("BtbSoundInt");
-        audiSourc = GetComponent<AudioSource>();
-        if (btbSoundIntt == 1)
+        btbSoundInt = PlayerPrefs.GetInt("BtbSoundInt");
+        audiSour = GetComponent<AudioSource>();
+        if (btbSoundInt == 1)
         {
-            audiSourc.enabled = false;
+            audiSour.enabled = false;
         }
-        anima = GetComponent<Animator>();
+        anim = GetComponent<Animator>();
         // Picked once per instance, so each one burrows at its own depth between minValue and
         // maxValue.
         delayPosition = UnityEngine.Random.Range(minValue, maxValue);
-        if (base.gameObject.activeInHierarchy)
+        if (gameObject.activeInHierarchy)
         {
             // In any scene other than these three, speed keeps whatever value the base class or
             // prefab gave it.
             if (SceneManager.GetActiveScene().name == "Level")
             {
-                reeSpawm = GameObject.FindGameObjectWithTag("ReSpawm");
-                speed = reeSpawm.GetComponent<SpawmTranformAuto>().speedGeneral;
+                reSpawm = GameObject.FindGameObjectWithTag("ReSpawm");
+                speed = reSpawm.GetComponent<SpawmTranformAuto>().speedGeneral;
             }
             if (SceneManager.GetActiveScene().name == "Survival")
             {
-                reeSpawm = GameObject.FindGameObjectWithTag("Survival");
-                speed = reeSpawm.GetComponent<SurvivalManager>().speedGeneral;
+                reSpawm = GameObject.FindGameObjectWithTag("Survival");
+                speed = reSpawm.GetComponent<SurvivalManager>().speedGeneral;
             }
             if (SceneManager.GetActiveScene().name == "TimeMode")
             {
-                reeSpawm = GameObject.FindGameObjectWithTag("TimeMode");
-                speed = reeSpawm.GetComponent<TimerModeManager>().speedGeneral;
+                reSpawm = GameObject.FindGameObjectWithTag("TimeMode");
+                speed = reSpawm.GetComponent<TimerModeManager>().speedGeneral;
             }
         }
     }
@@ -67,44 +67,44 @@ public class GhostsBOSS : CapYellowBOSS
     {
         // The bounds check runs before the move, so an object that has just crossed a bound still
         // moves one more frame before it is destroyed.
-        if (base.transform.position.y < pos || base.transform.position.y > posY || base.transform.position.x > posX || base.transform.position.x < 0f - posX)
+        if (transform.position.y < pos || transform.position.y > posY || transform.position.x > posX || transform.position.x < -posX)
         {
-            UnityEngine.Object.Destroy(base.gameObject);
+            Destroy(gameObject);
         }
-        base.transform.Translate(-Vector3.up * (float)speed * Time.deltaTime);
+        transform.Translate(-Vector3.up * speed * Time.deltaTime);
         // isPosition makes sure the burrow runs only once, even though y stays below the
         // threshold.
-        if (base.gameObject.transform.position.y < 0f - delayPosition && !isPosition)
+        if (transform.position.y < -delayPosition && !isPosition)
         {
-            btbSoundIntt = PlayerPrefs.GetInt("BtbSoundInt");
-            if (btbSoundIntt == 0)
+            btbSoundInt = PlayerPrefs.GetInt("BtbSoundInt");
+            if (btbSoundInt == 0)
             {
-                audiSourc.enabled = true;
-                audiSourc.Play();
-                btbSoundIntt = 1;
+                audiSour.enabled = true;
+                audiSour.Play();
+                btbSoundInt = 1;
             }
             else
             {
-                audiSourc.enabled = false;
+                audiSour.enabled = false;
             }
-            anima.SetBool("isBurrowed", value: true);
+            anim.SetBool("isBurrowed", true);
             // Removing the tag while burrowed stops anything that finds objects by the "Ghosts"
             // tag from targeting it. DelayTrueAnim puts the tag back.
-            base.gameObject.tag = "Untagged";
+            gameObject.tag = "Untagged";
             StartCoroutine(DelayTrueAnim());
             isPosition = true;
         }
         if (isShow)
         {
-            if (base.transform.position.y < -2f)
+            if (transform.position.y < -2f)
             {
-                base.transform.position = new Vector3(Mathf.Clamp(base.transform.position.x, minX, maxX), base.transform.position.y, 0f);
+                transform.position = new Vector3(Mathf.Clamp(transform.position.x, minX, maxX), transform.position.y, 0f);
             }
             else
             {
                 // The y clamp has itself as its lower bound, so y never changes here. Only x gets
                 // clamped.
-                base.transform.position = new Vector3(Mathf.Clamp(base.transform.position.x, minX, maxX), Mathf.Clamp(base.transform.position.y, base.transform.position.y, base.transform.position.y + 0.5f), 0f);
+                transform.position = new Vector3(Mathf.Clamp(transform.position.x, minX, maxX), Mathf.Clamp(transform.position.y, transform.position.y, transform.position.y + 0.5f), 0f);
             }
             // Set by DelayTrueAnim. Clearing it here means the clamp runs only on the frame the
             // object resurfaces.
@@ -116,7 +116,7 @@ public class GhostsBOSS : CapYellowBOSS
     {
         yield return new WaitForSeconds(timerDelay);
         isShow = true;
-        anima.SetBool("isBurrowed", value: false);
-        base.gameObject.tag = "Ghosts";
+        anim.SetBool("isBurrowed", false);
+        gameObject.tag = "Ghosts";
     }
 }

@@ -50,10 +50,10 @@ public class HugeBOSS : MonoBehaviour
 
     private void Update()
     {
-        base.transform.Translate(-Vector3.up * speed * Time.deltaTime);
-        if (base.transform.position.y < pos || base.transform.position.y > posY || base.transform.position.x > posX || base.transform.position.x < 0f - posX)
+        transform.Translate(-Vector3.up * speed * Time.deltaTime);
+        if (transform.position.y < pos || transform.position.y > posY || transform.position.x > posX || transform.position.x < -posX)
         {
-            UnityEngine.Object.Destroy(base.gameObject);
+            Destroy(gameObject);
         }
     }
 
@@ -69,11 +69,11 @@ public class HugeBOSS : MonoBehaviour
             // In TimeMode it drops one random entry from item. In Survival it always drops
             // item[0]. Other scenes get no drop. An empty item array throws in either mode.
             int index = UnityEngine.Random.Range(0, item.Length);
-            UnityEngine.Object.Instantiate(item[index], base.transform.position, base.transform.rotation);
+            Instantiate(item[index], transform.position, transform.rotation);
         }
         else if (SceneManager.GetActiveScene().name == "Survival")
         {
-            UnityEngine.Object.Instantiate(item[0], base.transform.position, base.transform.rotation);
+            Instantiate(item[0], transform.position, transform.rotation);
         }
         // Loaded at death, so fatInt++ continues the saved total, including kills by another Huge
         // alive at the same time.
@@ -82,7 +82,7 @@ public class HugeBOSS : MonoBehaviour
         PlayerPrefs.SetInt("Object2", fatInt);
         // The blood effect spawns at the first child's position, so the prefab needs at least one
         // child.
-        UnityEngine.Object.Instantiate(blood, base.transform.GetChild(0).transform.gameObject.transform.position, base.transform.rotation);
+        Instantiate(blood, transform.GetChild(0).position, transform.rotation);
         animr.enabled = false;
         if (!isget)
         {
@@ -108,6 +108,6 @@ public class HugeBOSS : MonoBehaviour
     private IEnumerator DelayDestroy()
     {
         yield return new WaitForSeconds(0.4f);
-        UnityEngine.Object.Destroy(base.gameObject);
+        Destroy(gameObject);
     }
 }

@@ -34,7 +34,7 @@ public class MotherChildBOSS : MonoBehaviour
     private void Start()
     {
         // The manager lookups throw if the tagged object is missing from the scene.
-        if (base.gameObject.activeInHierarchy)
+        if (gameObject.activeInHierarchy)
         {
             if (SceneManager.GetActiveScene().name == "Level")
             {
@@ -56,12 +56,12 @@ public class MotherChildBOSS : MonoBehaviour
 
     private void Update()
     {
-        base.transform.Translate(-Vector3.up * (float)speed * Time.deltaTime);
+        transform.Translate(-Vector3.up * speed * Time.deltaTime);
         // Destroyed once it leaves the vertical range from pos to posY, or the horizontal range
         // from -posX to posX.
-        if (base.transform.position.y < pos || base.transform.position.y > posY || base.transform.position.x > posX || base.transform.position.x < 0f - posX)
+        if (transform.position.y < pos || transform.position.y > posY || transform.position.x > posX || transform.position.x < -posX)
         {
-            UnityEngine.Object.Destroy(base.gameObject);
+            Destroy(gameObject);
         }
     }
 }
