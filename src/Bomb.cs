@@ -18,7 +18,6 @@ public class Bomb : MonoBehaviour {
 		multi = GameObject.FindGameObjectWithTag ("MultiTouch");
 		checkMultiTouch = multi.GetComponent<CheckMultiTouch> ();
 	}
-		static Dictionary<string,int> ez;
 	void OnTriggerEnter2D(Collider2D other)
 	{
 		switch (other.gameObject.tag) {

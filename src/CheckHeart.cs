@@ -44,8 +44,6 @@ public class CheckHeart : MonoBehaviour {
 	public GameObject dialogBONUS;
 	public Text bonusTXT;
 	public int checkiap;
-	static System.Action fb;
-	static System.Action fc;
 
 	/// <summary>
 	/// Resets the static lives and score for each scene load. A static is not reset by the reload

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
@@ -26,12 +25,12 @@ public class CheckMultiTouch : MonoBehaviour {
 	public Vector3[] circleRaycastVt;
 	public float offset;
 	RaycastHit2D hitt;
-	RaycastHit2D[] hittt;
+	RaycastHit2D[] hitAround;
 	// Use this for initialization
 	void Start () {
             // Must hold exactly four entries: AddRayCast writes one hit per entry of
             // circleRaycastVt, and Update reads indices 0 to 3 directly.
-            hittt = new RaycastHit2D[4];
+            hitAround = new RaycastHit2D[4];
 		CheckHeart.comboInt = 0;
 		checkDown = GameObject.FindGameObjectWithTag ("CheckDown");
 		checkUp = GameObject.FindGameObjectWithTag ("CheckUp");
@@ -67,19 +66,19 @@ public class CheckMultiTouch : MonoBehaviour {
 							// release handling below; kills use the four probe hits.
 							RaycastHit2D hit = Physics2D.Raycast (Tpos, Vector2.zero, Mathf.Infinity);
 					if (Input.GetTouch (i).phase == TouchPhase.Began) {
-								// Fills hittt with hits at +offset and -offset on x and y around
+								// Fills hitAround with hits at +offset and -offset on x and y around
 								// the touch.
-								AddRayCast (Tpos, circleRaycastVt, hittt, offset);
+								AddRayCast (Tpos, circleRaycastVt, hitAround, offset);
 						// A tap that lands on nothing on all four probes breaks the combo.
-						if (hittt[0].collider == null && hittt[1].collider == null && hittt[2].collider == null && hittt[3].collider == null) {								
+						if (hitAround[0].collider == null && hitAround[1].collider == null && hitAround[2].collider == null && hitAround[3].collider == null) {								
 							CheckHeart.comboInt = 0;
 						}
 									// At most one object is handled per tap: every handled branch
 									// ends with break, so a second creature under another probe
 									// survives.
-									for (int j = 0; j < hittt.Length; j++) {
-						if (hittt[j].collider!=null) {
-							if (hittt [j].collider.gameObject.tag == "Time") {
+									for (int j = 0; j < hitAround.Length; j++) {
+						if (hitAround[j].collider!=null) {
+							if (hitAround [j].collider.gameObject.tag == "Time") {
 								// Sound settings are re-read on every hit so a change made
 								// elsewhere takes effect without restarting this scene.
 								CheckHeart.timerDefault += 5;
@@ -93,10 +92,10 @@ public class CheckMultiTouch : MonoBehaviour {
 										audiSour.enabled = false;
 
 									}
-								Destroy (hittt [j].collider.gameObject);
+								Destroy (hitAround [j].collider.gameObject);
 								break;
 							}
-							if (hittt [j].collider.gameObject.tag == "Brain") {
+							if (hitAround [j].collider.gameObject.tag == "Brain") {
 								// Brain pickups do nothing in the scene named "Level"; without
 								// this break the loop moves on to the next probe.
 								if (SceneManager.GetActiveScene ().name != "Level") {
@@ -116,12 +115,12 @@ public class CheckMultiTouch : MonoBehaviour {
 									// Persisted at once so the shop total survives quitting
 									// mid-round.
 									PlayerPrefs.SetInt ("countBrainHit", ShopBrainManager.countBrainHit);
-										Destroy (hittt[j].collider.gameObject);
+										Destroy (hitAround[j].collider.gameObject);
 									break;
 								}
-							} else if (hittt [j].collider.gameObject.tag == "CapYellow") {
-								Instantiate (hittt[j].collider.gameObject.GetComponent<CapYellowBOSS> ().cadaver, hittt[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
-								Instantiate (hittt[j].collider.gameObject.GetComponent<CapYellowBOSS> ().blood, hittt[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
+							} else if (hitAround [j].collider.gameObject.tag == "CapYellow") {
+								Instantiate (hitAround[j].collider.gameObject.GetComponent<CapYellowBOSS> ().cadaver, hitAround[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
+								Instantiate (hitAround[j].collider.gameObject.GetComponent<CapYellowBOSS> ().blood, hitAround[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
 								CheckHeart.comboInt++;
 								// The first kill in a chain scores nothing here; from the second
 								// on, score gains the base value plus the chain length, e.g.
@@ -133,7 +132,7 @@ public class CheckMultiTouch : MonoBehaviour {
 									// at least ten entries; combo 12 uses label 2.
 									int a = CheckHeart.comboInt % 10;
 									combo [a].gameObject.transform.GetChild (0).GetComponent<Text> ().text = CheckHeart.comboInt.ToString ();
-										Convert (hittt[j].collider.gameObject, combo [a]);
+										Convert (hitAround[j].collider.gameObject, combo [a]);
 									combo [a].gameObject.SetActive (true);
 								}
 									btbSoundint = PlayerPrefs.GetInt ("BtbSoundInt");
@@ -146,11 +145,11 @@ public class CheckMultiTouch : MonoBehaviour {
 										audiSour.enabled = false;
 
 									}
-								Destroy (hittt[j].collider.gameObject);
+								Destroy (hitAround[j].collider.gameObject);
 								break;
-							} else if (hittt [j].collider.gameObject.tag == "Ghosts") {
-								Instantiate (hittt[j].collider.gameObject.GetComponent<GhostsBOSS> ().cadaver, hittt[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
-								Instantiate (hittt[j].collider.gameObject.GetComponent<GhostsBOSS> ().blood, hittt[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
+							} else if (hitAround [j].collider.gameObject.tag == "Ghosts") {
+								Instantiate (hitAround[j].collider.gameObject.GetComponent<GhostsBOSS> ().cadaver, hitAround[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
+								Instantiate (hitAround[j].collider.gameObject.GetComponent<GhostsBOSS> ().blood, hitAround[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
 									btbSoundint = PlayerPrefs.GetInt ("BtbSoundInt");
 									if (btbSoundint == 0) {
 										audiSour.enabled = true;
@@ -167,18 +166,18 @@ public class CheckMultiTouch : MonoBehaviour {
 									Score.score = Score.score + ghostsScore + CheckHeart.comboInt;
 									int a = CheckHeart.comboInt % 10;
 									combo [a].gameObject.transform.GetChild (0).GetComponent<Text> ().text = CheckHeart.comboInt.ToString ();
-										Convert (hittt[j].collider.gameObject, combo [a]);
+										Convert (hitAround[j].collider.gameObject, combo [a]);
 									combo [a].gameObject.SetActive (true);
 								}
 
-								Destroy (hittt[j].collider.gameObject);
+								Destroy (hitAround[j].collider.gameObject);
 								break;
-							} else if (hittt [j].collider.gameObject.tag == "MotherChild") {
-								Instantiate (hittt[j].collider.gameObject.GetComponent<MotherChildBOSS> ().cadaver, hittt[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
-								Instantiate (hittt[j].collider.gameObject.GetComponent<MotherChildBOSS> ().blood, hittt[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
+							} else if (hitAround [j].collider.gameObject.tag == "MotherChild") {
+								Instantiate (hitAround[j].collider.gameObject.GetComponent<MotherChildBOSS> ().cadaver, hitAround[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
+								Instantiate (hitAround[j].collider.gameObject.GetComponent<MotherChildBOSS> ().blood, hitAround[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
 								// The child spawns at the mother's marker transform but with this
 								// object's rotation.
-								Instantiate (hittt[j].collider.gameObject.GetComponent<MotherChildBOSS> ().child, hittt[j].collider.gameObject.GetComponent<MotherChildBOSS> ().tranformShowChild.position, transform.rotation);
+								Instantiate (hitAround[j].collider.gameObject.GetComponent<MotherChildBOSS> ().child, hitAround[j].collider.gameObject.GetComponent<MotherChildBOSS> ().tranformShowChild.position, transform.rotation);
 									// comboInt is incremented twice for this creature, once here
 									// and again below, so a mother kill advances the chain by two.
 									CheckHeart.comboInt++;
@@ -198,14 +197,14 @@ public class CheckMultiTouch : MonoBehaviour {
 									Score.score = Score.score + motherScore + CheckHeart.comboInt;
 									int a = CheckHeart.comboInt % 10;
 									combo [a].gameObject.transform.GetChild (0).GetComponent<Text> ().text = CheckHeart.comboInt.ToString ();
-										Convert (hittt[j].collider.gameObject, combo [a]);
+										Convert (hitAround[j].collider.gameObject, combo [a]);
 									combo [a].gameObject.SetActive (true);
 								}
 
-								Destroy (hittt[j].collider.gameObject);
+								Destroy (hitAround[j].collider.gameObject);
 								break;
 							}
-							else if (hittt [j].collider.gameObject.tag == "ChildZombie") {
+							else if (hitAround [j].collider.gameObject.tag == "ChildZombie") {
 									btbSoundint = PlayerPrefs.GetInt ("BtbSoundInt");
 									if (btbSoundint == 0) {
 										audiSour.enabled = true;
@@ -216,15 +215,15 @@ public class CheckMultiTouch : MonoBehaviour {
 										audiSour.enabled = false;
 
 									}
-								Instantiate (hittt[j].collider.gameObject.GetComponent<ChildZombieBoss> ().cadaver, hittt[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
-								Instantiate (hittt[j].collider.gameObject.GetComponent<ChildZombieBoss> ().blood, hittt[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
+								Instantiate (hitAround[j].collider.gameObject.GetComponent<ChildZombieBoss> ().cadaver, hitAround[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
+								Instantiate (hitAround[j].collider.gameObject.GetComponent<ChildZombieBoss> ().blood, hitAround[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
 								// Child zombies add a flat score and neither advance nor reset the
 								// combo.
 								Score.score += childZombieScore;
-								Destroy (hittt[j].collider.gameObject);
+								Destroy (hitAround[j].collider.gameObject);
 								break;
 							}
-							else if (hittt [j].collider.gameObject.tag == "Child") {
+							else if (hitAround [j].collider.gameObject.tag == "Child") {
 									vibrateInt = PlayerPrefs.GetInt ("vibrateInt");
 									// 0 (also the default when unset) means vibration is on.
 									if (vibrateInt == 0) {
@@ -241,14 +240,14 @@ public class CheckMultiTouch : MonoBehaviour {
 										audiSour.enabled = false;
 
 									}
-								Instantiate (hittt[j].collider.gameObject.GetComponent<ChildBOSS> ().cadaver, hittt[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
-								Instantiate (hittt[j].collider.gameObject.GetComponent<ChildBOSS> ().blood, hittt[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
+								Instantiate (hitAround[j].collider.gameObject.GetComponent<ChildBOSS> ().cadaver, hitAround[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
+								Instantiate (hitAround[j].collider.gameObject.GetComponent<ChildBOSS> ().blood, hitAround[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
 								// Hitting a Child sets hearts to 3 rather than scoring.
 								CheckHeart.myheart = 3;
-								Destroy (hittt[j].collider.gameObject);
+								Destroy (hitAround[j].collider.gameObject);
 									break;
 							}
-							else if (hittt [j].collider.gameObject.tag == "Zombie") {
+							else if (hitAround [j].collider.gameObject.tag == "Zombie") {
 								zombieInt++;
 								PlayerPrefs.SetInt ("Object0", zombieInt);
 									btbSoundint = PlayerPrefs.GetInt ("BtbSoundInt");
@@ -261,8 +260,8 @@ public class CheckMultiTouch : MonoBehaviour {
 										audiSour.enabled = false;
 
 									}
-								Instantiate (hittt[j].collider.gameObject.GetComponent<ZombieMovement> ().cadaver, hittt[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
-								Instantiate (hittt[j].collider.gameObject.GetComponent<ZombieMovement> ().blood, hittt[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
+								Instantiate (hitAround[j].collider.gameObject.GetComponent<ZombieMovement> ().cadaver, hitAround[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
+								Instantiate (hitAround[j].collider.gameObject.GetComponent<ZombieMovement> ().blood, hitAround[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
 								// Unlike the other kinds, the score line below runs outside the
 								// combo check, so the first Zombie of a chain still scores
 								// zombieScore plus 1.
@@ -270,17 +269,17 @@ public class CheckMultiTouch : MonoBehaviour {
 								if (CheckHeart.comboInt > 1) {
 									int a = CheckHeart.comboInt % 10;
 									combo [a].gameObject.transform.GetChild (0).GetComponent<Text> ().text = CheckHeart.comboInt.ToString ();
-										Convert (hittt[j].collider.gameObject, combo [a]);
+										Convert (hitAround[j].collider.gameObject, combo [a]);
 									combo [a].gameObject.SetActive (true);
 								}
 
 								Score.score = Score.score + zombieScore + CheckHeart.comboInt;
 
 
-								Destroy (hittt[j].collider.gameObject);
+								Destroy (hitAround[j].collider.gameObject);
 								break;
 							}
-							else if (hittt [j].collider.gameObject.tag == "Dog") {
+							else if (hitAround [j].collider.gameObject.tag == "Dog") {
 									btbSoundint = PlayerPrefs.GetInt ("BtbSoundInt");
 									if (btbSoundint == 0) {
 										audiSour.enabled = true;
@@ -293,19 +292,19 @@ public class CheckMultiTouch : MonoBehaviour {
 									}
 								dogInt++;
 								PlayerPrefs.SetInt ("Object1", dogInt);
-								Instantiate (hittt[j].collider.gameObject.GetComponent<DogBOSS> ().cadaver, hittt[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
-								Instantiate (hittt[j].collider.gameObject.GetComponent<DogBOSS> ().blood, hittt[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
+								Instantiate (hitAround[j].collider.gameObject.GetComponent<DogBOSS> ().cadaver, hitAround[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
+								Instantiate (hitAround[j].collider.gameObject.GetComponent<DogBOSS> ().blood, hitAround[j].collider.gameObject.transform.position, Quaternion.Euler (0f, 0f, Random.Range (0, 360)));
 								CheckHeart.comboInt++;
 								if (CheckHeart.comboInt > 1) {
 									
 									Score.score = Score.score + dogScore + CheckHeart.comboInt;
 									int a = CheckHeart.comboInt % 10;
 									combo [a].gameObject.transform.GetChild (0).GetComponent<Text> ().text = CheckHeart.comboInt.ToString ();
-										Convert (hittt[j].collider.gameObject, combo [a]);
+										Convert (hitAround[j].collider.gameObject, combo [a]);
 									combo [a].gameObject.SetActive (true);
 								}
 
-								Destroy (hittt[j].collider.gameObject);
+								Destroy (hitAround[j].collider.gameObject);
 								break;
 							}
 

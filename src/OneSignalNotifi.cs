@@ -1,7 +1,6 @@
 using UnityEngine;
 
 public class OneSignalNotifi : MonoBehaviour {
-    static OneSignal.NotificationOpened logOSOpenedHandler;
 
     void Start()
     {
