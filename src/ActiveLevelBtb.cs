@@ -35,7 +35,7 @@ public class ActiveLevelBtb : MonoBehaviour
                 // number of children.
                 for (int j = 0; j < startlevel[i]; j++)
                 {
-                    activedLevel[i].transform.GetChild(0).transform.transform.GetChild(j).gameObject.SetActive(true);
+                    activedLevel[i].transform.GetChild(0).GetChild(j).gameObject.SetActive(true);
                 }
             }
         }

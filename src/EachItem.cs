@@ -101,37 +101,31 @@ public class EachItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
     /// </summary>
     public void LuckyTangMeat(int meat)
     {
-        int a = 0;
         UIManager.countMeat += meat;
-        int b = UIManager.countMeat;
         PlayerPrefs.SetInt("countMeat", UIManager.countMeat);
         UIManager.countMeat = PlayerPrefs.GetInt("countMeat", UIManager.countMeat);
-        // Passes b + 1 because the label is floored; with a total of 3 it shows 0, 1, 2 and ends
-        // on 3.
-        StartCoroutine(UpdateiTeamsAmount(a, b+1, currentMeatTxt));
+        // Passes the total plus one because the label is floored; with a total of 3 it shows 0, 1,
+        // 2 and ends on 3.
+        StartCoroutine(UpdateItemsAmount(0, UIManager.countMeat + 1, currentMeatTxt));
     }
     public void LuckyTangtLigh(int ligh)
     {
-        int a = 0;
         UIManager.countLighting += ligh;
-        int b = UIManager.countLighting;
         PlayerPrefs.SetInt("countLighting", UIManager.countLighting);
         UIManager.countLighting = PlayerPrefs.GetInt("countLighting", UIManager.countLighting);
-        StartCoroutine(UpdateiTeamsAmount(a, b + 1, currentLightingTxt));
+        StartCoroutine(UpdateItemsAmount(0, UIManager.countLighting + 1, currentLightingTxt));
     }
     public void LuckyTangtBomb(int bomb)
     {
-        int a = 0;
         UIManager.countBomb += bomb;
-        int b = UIManager.countBomb;
         PlayerPrefs.SetInt("countBomb", UIManager.countBomb);
         UIManager.countBomb = PlayerPrefs.GetInt("countBomb", UIManager.countBomb);
-        StartCoroutine(UpdateiTeamsAmount(a, b + 1, currentBombTxt));
+        StartCoroutine(UpdateItemsAmount(0, UIManager.countBomb + 1, currentBombTxt));
     }
     /// <summary>
     /// Runs for about 0.5 s and ends on enditem - 1, so callers pass the target plus one.
     /// </summary>
-    IEnumerator UpdateiTeamsAmount(int startitem, int enditem, Text textitem)
+    IEnumerator UpdateItemsAmount(int startitem, int enditem, Text textitem)
     {
         var elapsedTime = 0f;
         while (elapsedTime < 0.5f)

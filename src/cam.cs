@@ -15,25 +15,25 @@ public class cam : MonoBehaviour
     }
     void EnableCam()
     {
-        float screenwidth = (float)Screen.width / (float)Screen.height;
+        float screenRatio = (float)Screen.width / Screen.height;
         // Rounds to two decimals so float ratios can match the listed aspects; for example
         // 750x1334 gives 0.56.
-        float sc_wid = Mathf.Round(screenwidth * 100) / 100;
-        if(sc_wid==0.67f)
+        float roundedRatio = Mathf.Round(screenRatio * 100) / 100;
+        if(roundedRatio==0.67f)
         {
             GetComponent<Camera>().orthographicSize = 4.66f;
-        }else if(sc_wid == 0.6f)
+        }else if(roundedRatio == 0.6f)
         {
             GetComponent<Camera>().orthographicSize = 5.17f;
-        }else if(sc_wid == 0.56f)
+        }else if(roundedRatio == 0.56f)
         {
             GetComponent<Camera>().orthographicSize = 5.56f;
         }
-        else if (sc_wid == 0.59f)
+        else if (roundedRatio == 0.59f)
         {
             GetComponent<Camera>().orthographicSize = 5.5f;
         }
-        else if (sc_wid == 0.62f)
+        else if (roundedRatio == 0.62f)
         {
             GetComponent<Camera>().orthographicSize = 5f;
         }

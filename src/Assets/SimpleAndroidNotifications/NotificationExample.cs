@@ -42,63 +42,63 @@ namespace Assets.SimpleAndroidNotifications
 		public void RanDomNoti(){
 			// The int overload excludes the max, so this yields 1 to 20 and 20 falls to the final
 			// else.
-			int ramdomName = Random.Range (1, 21);
+			int randomIndex = Random.Range (1, 21);
 
-			if (ramdomName == 1) {
+			if (randomIndex == 1) {
 				title = "Hurry up!!! Play now!";
 				message = "The Zombie are back!";
-			} else if (ramdomName == 2) {
+			} else if (randomIndex == 2) {
 				title = "Get your free bonus!";
 				message = "Play now! Ok.";
-			} else if (ramdomName == 3) {
+			} else if (randomIndex == 3) {
 				title = "Rewards available!";
 				message = "Play now! Ok.";
-			} else if (ramdomName == 4) {
+			} else if (randomIndex == 4) {
 				title = "Free to play!";
 				message = "Play now! Ok.";
-			} else if (ramdomName == 5) {
+			} else if (randomIndex == 5) {
 				title = "Greatly addictive!";
 				message = "Play now! Ok.";
-			} else if (ramdomName == 6) {
+			} else if (randomIndex == 6) {
 				title = "You can do it!";
 				message = "Play now! Ok.";
-			} else if (ramdomName == 7) {
+			} else if (randomIndex == 7) {
 				title = "Get your power back!";
 				message = "Play now! Ok.";
-			} else if (ramdomName == 8) {
+			} else if (randomIndex == 8) {
 				title = "Get your new update!";
 				message = "Play now! Ok.";
-			} else if (ramdomName == 9) {
+			} else if (randomIndex == 9) {
 				title = "Play for free now!";
 				message = "Play now! Ok.";
-			} else if (ramdomName == 10) {
+			} else if (randomIndex == 10) {
 				title = "Enjoy your time!";
 				message = "Play now! Ok.";
-			} else if (ramdomName == 11) {
+			} else if (randomIndex == 11) {
 				title = "Thanks for playing!";
 				message = "My friend!";
-			} else if (ramdomName == 12) {
+			} else if (randomIndex == 12) {
 				title = "Can you play? Level 47!";
 				message = "Play now! Ok.";
-			} else if (ramdomName == 13) {
+			} else if (randomIndex == 13) {
 				title = "My friend! Love You!";
 				message = "Play now! Ok.";
-			} else if (ramdomName == 14) {
+			} else if (randomIndex == 14) {
 				title = "Get your 9 weapons free!";
 				message = "Play now! Ok.";
-			} else if (ramdomName == 15) {
+			} else if (randomIndex == 15) {
 				title = "Update to the latest version!";
 				message = "Play now! Ok.";
-			} else if (ramdomName == 16) {
+			} else if (randomIndex == 16) {
 				title = "Get your free bonus!";
 				message = "Play now! Ok.";
-			} else if (ramdomName == 17) {
+			} else if (randomIndex == 17) {
 				title = "Level 16 or 47?";
 				message = "How many levels can you play?";
-			} else if (ramdomName == 18) {
+			} else if (randomIndex == 18) {
 				title = "We love you!";
 				message = "Can you play? Level 26!";
-			} else if (ramdomName == 19) {
+			} else if (randomIndex == 19) {
 				title = "After 23 tries, I reached level 47";
 				message = "Can you play? Level 26!";
 			} else  {
