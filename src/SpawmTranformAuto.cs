@@ -43,7 +43,7 @@ public class SpawmTranformAuto : MonoBehaviour
     int btbSoundInt;
     AudioSource audiSour;
     public GameObject checkFinalObject;
-    GameObject temObject;
+    GameObject tempObject;
 
     private void Awake()
     {
@@ -201,13 +201,13 @@ public class SpawmTranformAuto : MonoBehaviour
                 {
                     if (randomDog == 0)
                     {
-                        temObject = Instantiate(dogObject, defaultThenTranform[tranformThen].transform.position, transform.rotation);
-                        checkFinalObject = temObject;
+                        tempObject = Instantiate(dogObject, defaultThenTranform[tranformThen].transform.position, transform.rotation);
+                        checkFinalObject = tempObject;
                     }
                     else
                     {
-                        temObject = Instantiate(allZombie[randomZombie], defaultThenTranform[tranformThen].transform.position, transform.rotation);
-                        checkFinalObject = temObject;
+                        tempObject = Instantiate(allZombie[randomZombie], defaultThenTranform[tranformThen].transform.position, transform.rotation);
+                        checkFinalObject = tempObject;
                     }
                     AddListToSpawm();
                 }
@@ -228,7 +228,7 @@ public class SpawmTranformAuto : MonoBehaviour
                 timesObject = Random.Range(levelManager.minZombieInt, levelManager.maxZombieInt);
                 // The type is drawn once per wave, so every follow-up regular enemy shares it.
                 // Only the first enemy uses randomZombie.
-                int ramdomZomCap5 = Random.Range(0, allZombie.Count);
+                int chiSoRanDom = Random.Range(0, allZombie.Count);
                 for (int j = 0; j < timesObject; j++)
                 {
                     nextTranform = Random.Range(0, tempList.Count);
@@ -239,28 +239,28 @@ public class SpawmTranformAuto : MonoBehaviour
                     randomInstanBoss2 = Random.Range(0, chiSoLevel);
                     if (randomDog == 0)
                     {
-                        temObject = Instantiate(dogObject, defaultThenTranform[tempList[nextTranform]].transform.position, transform.rotation);
+                        tempObject = Instantiate(dogObject, defaultThenTranform[tempList[nextTranform]].transform.position, transform.rotation);
                         if (j == timesObject - 1)
                         {
-                            checkFinalObject = temObject;
+                            checkFinalObject = tempObject;
                         }
                     }
                     else
                     {
                         if (randomHaveBoss2 == 1 && randomInstanBoss != 5)
                         {
-                            temObject = Instantiate(allBoss[randomInstanBoss2], defaultThenTranform[tempList[nextTranform]].transform.position, transform.rotation);
+                            tempObject = Instantiate(allBoss[randomInstanBoss2], defaultThenTranform[tempList[nextTranform]].transform.position, transform.rotation);
                             if (j == timesObject - 1)
                             {
-                                checkFinalObject = temObject;
+                                checkFinalObject = tempObject;
                             }
                         }
                         else
                         {
-                            temObject = Instantiate(allZombie[ramdomZomCap5], defaultThenTranform[tempList[nextTranform]].transform.position, transform.rotation);
+                            tempObject = Instantiate(allZombie[chiSoRanDom], defaultThenTranform[tempList[nextTranform]].transform.position, transform.rotation);
                             if (j == timesObject - 1)
                             {
-                                checkFinalObject = temObject;
+                                checkFinalObject = tempObject;
                             }
                         }
                     }
@@ -303,8 +303,8 @@ public class SpawmTranformAuto : MonoBehaviour
     /// </summary>
     void InstantiateHuge()
     {
-        int ramdomZomCap5 = Random.Range(1, 3);
-        if (ramdomZomCap5 == 1)
+        int chiSoRandomIns = Random.Range(1, 3);
+        if (chiSoRandomIns == 1)
         {
             Instantiate(allBoss[5], defaultThenTranform[2].transform.position, transform.rotation);
             RemoveToaDoAm();
