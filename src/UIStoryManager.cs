@@ -67,7 +67,7 @@ public class UIStoryManager : MonoBehaviour
 				int a= Random.Range(0,2);
 				if(a==1)
 				{
-					lucky=  Instantiate(lucky) as GameObject;
+					lucky= Instantiate(lucky);
 					lucky.SetActive(true);
 					reSpawm.SetActive(false);
 				}
@@ -77,12 +77,12 @@ public class UIStoryManager : MonoBehaviour
 				int a= Random.Range(0,3);
 				if(a==0)
 				{
-					lucky=  Instantiate(lucky) as GameObject;
+					lucky= Instantiate(lucky);
 					lucky.SetActive(true);
 					reSpawm.SetActive(false);
 				}else if(a==1 && PlayerPrefs.GetInt("Rated") != 1)
 				{
-					rate= Instantiate(rate) as GameObject;
+					rate= Instantiate(rate);
 					rate.SetActive(true);
 					reSpawm.SetActive(false);
 				}else 
