@@ -11,7 +11,7 @@ public class AroundTests : GameTest
         => Assert.InRange(n.Delay.TotalHours, from, to);
 
     [Fact]
-    public void O1_RemindersAreScheduledAtStartOnceForTheFirstLaunchAndAtQuit()
+    public void RemindersAreScheduledAtStartOnceForTheFirstLaunchAndAtQuit()
     {
         Load("Start");
         var first = NotificationManager.scheduled.ToList();
@@ -32,7 +32,7 @@ public class AroundTests : GameTest
     }
 
     [Fact]
-    public void O2_PushIsInitializedAtStart()
+    public void PushIsInitializedAtStart()
     {
         Load("Start");
         Assert.Equal("YOUR_ONESIGNAL_APP_ID", OneSignal.appId);
@@ -42,7 +42,7 @@ public class AroundTests : GameTest
     }
 
     [Fact]
-    public void O3_TheRateDialogAsksForTheRatePromptUnlessRated()
+    public void TheRateDialogAsksForTheRatePromptUnlessRated()
     {
         int before = ObraNor.RateManager.Instance.shown;
         UIStoryManager story = null;
@@ -69,7 +69,7 @@ public class AroundTests : GameTest
     [InlineData(640, 960, 4.66f)]
     [InlineData(768, 1280, 5.17f)]
     [InlineData(600, 800, 5f)]
-    public void O4_CameraSizeFitsTheScreensAspect(int width, int height, float size)
+    public void CameraSizeFitsTheScreensAspect(int width, int height, float size)
     {
         UnityHost.SetScreen(width, height);
         PlayLevel(4);
@@ -77,7 +77,7 @@ public class AroundTests : GameTest
     }
 
     [Fact]
-    public void O5_RemainsFadeAndGoPickupsFloatLabelsAndStarsAreSwitchedByTheirClips()
+    public void RemainsFadeAndGoPickupsFloatLabelsAndStarsAreSwitchedByTheirClips()
     {
         var spawner = PlayLevel(4);
         var first = Spawn(spawner.allZombie[0], -1, 0);
@@ -106,7 +106,7 @@ public class AroundTests : GameTest
     }
 
     [Fact]
-    public void O5_PickupsBobAroundTheirStartingHeight()
+    public void PickupsBobAroundTheirStartingHeight()
     {
         Load("Start");
         Load("Survival");
@@ -125,7 +125,7 @@ public class AroundTests : GameTest
     class EarlyReader : MonoBehaviour { void Awake() => Assert.NotNull(Early.Instance); }
 
     [Fact]
-    public void O5_SingletonIsFoundOrMadeAndTheFirstOneOutlivesSceneLoads()
+    public void SingletonIsFoundOrMadeAndTheFirstOneOutlivesSceneLoads()
     {
         Load("Start");
         var keeper = Keeper.Instance;
@@ -149,7 +149,7 @@ public class AroundTests : GameTest
     }
 
     [Fact]
-    public void O6_GiftsAddOneBoosterAndLuckyGiftsCountTheLabelUp()
+    public void GiftsAddOneBoosterAndLuckyGiftsCountTheLabelUp()
     {
         PlayLevel(4);
         var items = EachItem.instanceEI;
@@ -170,7 +170,7 @@ public class AroundTests : GameTest
     }
 
     [Fact]
-    public void O7_AnInterstitialShowsAfterAClearAndTheBannerGoesOnMenuLevel()
+    public void AnInterstitialShowsAfterAClearAndTheBannerGoesOnMenuLevel()
     {
         PlayLevel(1);
         var ads = GoogleMobileAdsDemoScript.instance;
@@ -189,7 +189,7 @@ public class AroundTests : GameTest
     }
 
     [Fact]
-    public void O7_AnInterstitialShowsAfterGameOverUnlessNoAdsWasBought()
+    public void AnInterstitialShowsAfterGameOverUnlessNoAdsWasBought()
     {
         PlayLevel(4);
         var ads = GoogleMobileAdsDemoScript.instance;

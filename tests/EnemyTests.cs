@@ -19,7 +19,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void L6_HoldingTheHugeStopsItReleaseResumesAndItsDeathEventScoresAndDrops()
+    public void HoldingTheHugeStopsItReleaseResumesAndItsDeathEventScoresAndDrops()
     {
         Enter("Survival");
         var huge = Spawn(HugeOf("Survival"), 0, 2).GetComponent<HugeBOSS>();
@@ -43,7 +43,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void L6_TheHugeDropsNothingInLevelModeAndABrainOrTimeInTimeMode()
+    public void TheHugeDropsNothingInLevelModeAndABrainOrTimeInTimeMode()
     {
         Enter("Level");
         Spawn(HugeOf("Level"), 0, 2).GetComponent<HugeBOSS>().WaitAnitionFinish();
@@ -66,7 +66,7 @@ public class EnemyTests : GameTest
     [Theory]
     [InlineData(0, "Ghosts", "Untagged", "isBurrowed")]
     [InlineData(1, "CapYellow", "CapYelloww", "isHide")]
-    public void L7_GhostsBurrowAndCapsHideFromTapsThenComeBack(int boss, string shown, string hidden, string animation)
+    public void GhostsBurrowAndCapsHideFromTapsThenComeBack(int boss, string shown, string hidden, string animation)
     {
         Enter("Level");
         Find<SpawmTranformAuto>().speedGeneral = 0;
@@ -88,7 +88,7 @@ public class EnemyTests : GameTest
     [InlineData("Level")]
     [InlineData("Survival")]
     [InlineData("TimeMode")]
-    public void L8_ADiagonalWaveSendsZombiesAndDogsDiagonallyInEveryMode(string mode)
+    public void ADiagonalWaveSendsZombiesAndDogsDiagonallyInEveryMode(string mode)
     {
         Enter(mode);
         var zombie = (mode == "Level" ? Find<SpawmTranformAuto>().allZombie : mode == "Survival" ? Find<SurvivalManager>().allZombie : Find<TimerModeManager>().allZombie)[0];
@@ -114,7 +114,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void L8_WallsBounceContactsStraightenTheHugeSlowsAndBoundsDestroy()
+    public void WallsBounceContactsStraightenTheHugeSlowsAndBoundsDestroy()
     {
         Enter("Level");
         var prefab = Find<SpawmTranformAuto>().allZombie[0];

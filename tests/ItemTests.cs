@@ -11,7 +11,7 @@ public class ItemTests : GameTest
         => UnityEngine.Object.Instantiate(Find<SpawmTranformAuto>().allZombie[0], new Vector3(x, y, 0), Quaternion.identity);
 
     [Fact]
-    public void L9_MeatIsSpentAndLuresTheZombieItTouchesWhileThoseAboveItWait()
+    public void MeatIsSpentAndLuresTheZombieItTouchesWhileThoseAboveItWait()
     {
         PlayLevel(4);
         ClearField();
@@ -38,7 +38,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void L9_LightningKillsEveryEnemyInItsBandAcrossTheField()
+    public void LightningKillsEveryEnemyInItsBandAcrossTheField()
     {
         PlayLevel(4);
         ClearField();
@@ -63,7 +63,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void L9_TheBombKillsWhatIsInItsRadiusAndItsEffectIsPutBack()
+    public void TheBombKillsWhatIsInItsRadiusAndItsEffectIsPutBack()
     {
         PlayLevel(4);
         ClearField();
@@ -84,7 +84,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void L9_AButtonWithNoStockIsGreyedAndIgnoresDragsUntilRestocked()
+    public void AButtonWithNoStockIsGreyedAndIgnoresDragsUntilRestocked()
     {
         PlayerPrefs.SetInt("countMeat", 1);
         PlayLevel(4);
@@ -103,7 +103,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void L11_ARewardedVideoAfterGameOverRestartsWithThreeMoreMeat()
+    public void ARewardedVideoAfterGameOverRestartsWithThreeMoreMeat()
     {
         var spawner = PlayLevel(4);
         Spawn(spawner.child, 0, 0);
@@ -122,7 +122,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void L11_ARewardedVideoAfterAClearTriplesTheBrainBonus()
+    public void ARewardedVideoAfterAClearTriplesTheBrainBonus()
     {
         PlayLevel(1);
         Player.DismissDialogs();
@@ -138,7 +138,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void L11_ARewardedVideoGivesCoinsInTheLuckyDialogAndElseOneRandomBooster()
+    public void ARewardedVideoGivesCoinsInTheLuckyDialogAndElseOneRandomBooster()
     {
         PlayLevel(4);
         var story = Find<UIStoryManager>();
@@ -154,7 +154,7 @@ public class ItemTests : GameTest
     }
 
     [Fact]
-    public void L12_InGameShopAndCoinPurchasesAddBoostersAndCoins()
+    public void InGameShopAndCoinPurchasesAddBoostersAndCoins()
     {
         PlayLevel(4);
         Purchaser.Instance.BuyZOMBIESMACKERSHOP6();

@@ -6,7 +6,7 @@ using Xunit;
 public class LevelTests : GameTest
 {
     [Fact]
-    public void L1_LevelManagerReadsItsLevelFileAndShowsTheLevel()
+    public void LevelManagerReadsItsLevelFileAndShowsTheLevel()
     {
         UIManager.level = 1;
         Load("Level");
@@ -28,7 +28,7 @@ public class LevelPlayTests : GameTest
     static Vector3 At(GameObject g) => g.transform.position;
 
     [Fact]
-    public void L2_EachClearFieldStartsTheNextWaveAndTheLastOneIsMarkedFinal()
+    public void EachClearFieldStartsTheNextWaveAndTheLastOneIsMarkedFinal()
     {
         var spawner = PlayLevel(4);
         var slider = spawner.waveSlider.GetComponent<UnityEngine.UI.Slider>();
@@ -47,7 +47,7 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void L2_AWaveIsOneChainOfNeighboursThatNeverWrapsAcrossTheGridsEdges()
+    public void AWaveIsOneChainOfNeighboursThatNeverWrapsAcrossTheGridsEdges()
     {
         for (int seed = 1; seed <= 25; seed++)
         {
@@ -68,7 +68,7 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void L2_AHugeWaveFillsTheHalfItLeavesOpen()
+    public void AHugeWaveFillsTheHalfItLeavesOpen()
     {
         // Seed 664 draws a Huge wave whose first follow-up lands on the front slot drawn for it.
         PlayLevel(20);
@@ -81,7 +81,7 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void L3_TapsKillScoreAndChainCombos()
+    public void TapsKillScoreAndChainCombos()
     {
         var spawner = PlayLevel(4);
         ClearField();
@@ -130,7 +130,7 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void L3_TappingAChildEndsTheGame()
+    public void TappingAChildEndsTheGame()
     {
         var spawner = PlayLevel(4);
         var child = Spawn(spawner.child, 0, 0);
@@ -144,7 +144,7 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void L4_EnemiesReachingTheHeartLineCostHeartsAndTheThirdEndsTheGame()
+    public void EnemiesReachingTheHeartLineCostHeartsAndTheThirdEndsTheGame()
     {
         var spawner = PlayLevel(4);
         var hearts = CheckHeart.instanceCheckHeart;
@@ -166,7 +166,7 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void L5_ClearingTheNewestLevelSavesStarsUnlocksTheNextAndGivesBrains()
+    public void ClearingTheNewestLevelSavesStarsUnlocksTheNextAndGivesBrains()
     {
         PlayLevel(1);
         Player.DismissDialogs();
@@ -183,7 +183,7 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void L5_AReplayKeepsTheBetterStarsAndGivesBrainsOnlyForAnImprovement()
+    public void AReplayKeepsTheBetterStarsAndGivesBrainsOnlyForAnImprovement()
     {
         PlayerPrefs.SetInt("first", 1);
         PlayerPrefs.SetInt("CurrentLevel", 9);

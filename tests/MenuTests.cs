@@ -22,7 +22,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M1_FreshMenuLocksModesAndShowsSavedCounts()
+    public void FreshMenuLocksModesAndShowsSavedCounts()
     {
         var menu = OpenMenu();
         Assert.True(menu.keepMode[0].activeSelf && menu.keepMode[1].activeSelf);
@@ -33,7 +33,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M1_SavedProgressAndSettingsAreShown()
+    public void SavedProgressAndSettingsAreShown()
     {
         PlayerPrefs.SetInt("CurrentLevel", 30);
         PlayerPrefs.SetInt("countBrainHit", 7);
@@ -49,7 +49,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M2_PlayThenLevelTableThenLevelThreeLoadsTheLevel()
+    public void PlayThenLevelTableThenLevelThreeLoadsTheLevel()
     {
         var menu = OpenMenu();
         menu.PlayUp(Child(menu.start1, 0, 0));
@@ -66,7 +66,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M2_LevelFiveGoesThroughTheBoosterDialog()
+    public void LevelFiveGoesThroughTheBoosterDialog()
     {
         var menu = OpenMenu();
         menu.tableLevel.SetActive(true);
@@ -81,7 +81,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M2_BackClosesOnePanelAtATimeAndTheStartScreenShowsTheDoubleTapNotice()
+    public void BackClosesOnePanelAtATimeAndTheStartScreenShowsTheDoubleTapNotice()
     {
         var menu = OpenMenu();
         menu.start1.SetActive(false);
@@ -103,7 +103,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M3_LockedModesShowTheNoticeForOneSecond()
+    public void LockedModesShowTheNoticeForOneSecond()
     {
         PlayerPrefs.SetInt("CurrentLevel", 29);
         var menu = OpenMenu();
@@ -122,7 +122,7 @@ public class MenuTests : GameTest
     [Theory]
     [InlineData(30, 1, "Survival")]
     [InlineData(55, 2, "TimeMode")]
-    public void M3_UnlockedModesGoThroughTheBoosterDialogIntoTheirScene(int level, int button, string scene)
+    public void UnlockedModesGoThroughTheBoosterDialogIntoTheirScene(int level, int button, string scene)
     {
         PlayerPrefs.SetInt("CurrentLevel", level);
         var menu = OpenMenu();
@@ -136,7 +136,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M4_FirstRunSavesLevelOneAndUnlocksOnlyTheFirstButton()
+    public void FirstRunSavesLevelOneAndUnlocksOnlyTheFirstButton()
     {
         var menu = OpenMenu();
         menu.tableLevel.SetActive(true);
@@ -147,7 +147,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M4_UnlockedButtonsShowTheirSavedStars()
+    public void UnlockedButtonsShowTheirSavedStars()
     {
         PlayerPrefs.SetInt("first", 1);
         PlayerPrefs.SetInt("CurrentLevel", 3);
@@ -165,7 +165,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M5_SettingsSaveAndSwitchTheirSoundInTheMenuAndInTheGame()
+    public void SettingsSaveAndSwitchTheirSoundInTheMenuAndInTheGame()
     {
         var menu = OpenMenu();
         var camera = Camera.main.GetComponent<AudioSource>();
@@ -192,7 +192,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M5_SettingButtonOpensOnOddPressesAndClosesOnEven()
+    public void SettingButtonOpensOnOddPressesAndClosesOnEven()
     {
         var menu = OpenMenu();
         var panel = menu.setting.GetComponent<Animator>();
@@ -207,7 +207,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M6_BoostersAreBoughtWithBrainsAndSaved()
+    public void BoostersAreBoughtWithBrainsAndSaved()
     {
         PlayerPrefs.SetInt("countBrainHit", 20);
         var menu = OpenMenu();
@@ -219,7 +219,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M6_TooFewBrainsOpensTheBrainShopAndTheCapRefuses()
+    public void TooFewBrainsOpensTheBrainShopAndTheCapRefuses()
     {
         PlayerPrefs.SetInt("countBrainHit", 9);
         PlayerPrefs.SetInt("countMeat", 1198);
@@ -238,7 +238,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M7_TheStoreAnswersUnpaidAndAProcessedPurchaseAddsTheEntrysBrains()
+    public void TheStoreAnswersUnpaidAndAProcessedPurchaseAddsTheEntrysBrains()
     {
         var menu = OpenMenu();
         menu.shop.SetActive(true);
@@ -261,7 +261,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M7_NoAdsPurchaseMarksAdsRemoved()
+    public void NoAdsPurchaseMarksAdsRemoved()
     {
         OpenMenu();
         Purchaser.Instance.BuyNoAds();
@@ -272,7 +272,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M8_AchievementsHideEveryBadgeUpToTheHighestThresholdReached()
+    public void AchievementsHideEveryBadgeUpToTheHighestThresholdReached()
     {
         PlayerPrefs.SetInt("Object0", 60);
         PlayerPrefs.SetInt("Object7", 100);
@@ -288,7 +288,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M8_TheTenthZombieKillInALevelFlashesItsBadgeAndTheEleventhDoesNot()
+    public void TheTenthZombieKillInALevelFlashesItsBadgeAndTheEleventhDoesNot()
     {
         PlayerPrefs.SetInt("Object0", 8);
         var spawner = PlayLevel(4);
@@ -308,7 +308,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M9_HighScoresShowTheSavedTopLists()
+    public void HighScoresShowTheSavedTopLists()
     {
         PlayerPrefs.SetInt("survival0", 500);
         PlayerPrefs.SetInt("survival1", 300);
@@ -324,7 +324,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void M10_HelpOpensAndClosesAndTheLinksOpenTheirUrls()
+    public void HelpOpensAndClosesAndTheLinksOpenTheirUrls()
     {
         var menu = OpenMenu();
         menu.Help(Child(menu.start1, 3, 0));

@@ -11,7 +11,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void S1_TwoClearedWavesRaiseTheSurvivalLevelWithAThreeSecondBanner()
+    public void TwoClearedWavesRaiseTheSurvivalLevelWithAThreeSecondBanner()
     {
         Enter("Survival");
         var survival = Find<SurvivalManager>();
@@ -31,7 +31,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void S1_EveryThirdLevelIsHarderOnce()
+    public void EveryThirdLevelIsHarderOnce()
     {
         Enter("Survival");
         var survival = Find<SurvivalManager>();
@@ -55,7 +55,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void S1_LateLevelsSpawnHugeWavesAndBossesWhole()
+    public void LateLevelsSpawnHugeWavesAndBossesWhole()
     {
         // Seed 664 draws a Huge wave at level 12 whose first follow-up lands on the front slot
         // drawn for it; seed 1 draws bosses at level 15, where level / 2 passes the boss list.
@@ -70,7 +70,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void S2_SurvivalEndsOnTheThirdHeartAndSavesCoinsBestScoreAndTopList()
+    public void SurvivalEndsOnTheThirdHeartAndSavesCoinsBestScoreAndTopList()
     {
         PlayerPrefs.SetInt("coinScore", 30);
         PlayerPrefs.SetInt("survival0", 200);
@@ -95,7 +95,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void S2_TimeModeEndsAtZeroAndSavesItsOwnTopList()
+    public void TimeModeEndsAtZeroAndSavesItsOwnTopList()
     {
         PlayerPrefs.SetInt("timerush0", 500);
         Enter("TimeMode");
@@ -109,7 +109,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void S3_ABrainPickupAddsABrainInSurvivalButNotInLevelMode()
+    public void ABrainPickupAddsABrainInSurvivalButNotInLevelMode()
     {
         Enter("Survival");
         ClearField();
@@ -130,7 +130,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void T1_TheClockRunsFromOneThirtyAndTurnsRedForTheLastTenSeconds()
+    public void TheClockRunsFromOneThirtyAndTurnsRedForTheLastTenSeconds()
     {
         Enter("TimeMode");
         var hearts = CheckHeart.instanceCheckHeart;
@@ -157,7 +157,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void T2_ATimePickupAddsFiveSeconds()
+    public void ATimePickupAddsFiveSeconds()
     {
         Enter("TimeMode");
         ClearField();
@@ -169,7 +169,7 @@ public class ModeTests : GameTest
     }
 
     [Fact]
-    public void T3_DifficultyFollowsTheTimeLeftAndHugeWavesComeFromThirty()
+    public void DifficultyFollowsTheTimeLeftAndHugeWavesComeFromThirty()
     {
         Enter("TimeMode");
         var time = Find<TimerModeManager>();

@@ -8,7 +8,7 @@ public class UiTests : GameTest
     static string Scene => SceneManager.GetActiveScene().name;
 
     [Fact]
-    public void L10_PauseFreezesTheGameAndItsTapsUntilResume()
+    public void PauseFreezesTheGameAndItsTapsUntilResume()
     {
         var spawner = PlayLevel(4);
         ClearField();
@@ -34,7 +34,7 @@ public class UiTests : GameTest
     }
 
     [Fact]
-    public void L10_RestartNextLevelAndMenuLevelLoadTheirScenes()
+    public void RestartNextLevelAndMenuLevelLoadTheirScenes()
     {
         PlayLevel(4);
         var first = CheckHeart.instanceCheckHeart;
@@ -57,7 +57,7 @@ public class UiTests : GameTest
     [Theory]
     [InlineData(1, 0)]
     [InlineData(18, 6)]
-    public void L10_TutorialLevelsHoldTheSpawnerUntilTheDialogIsClosed(int level, int dialog)
+    public void TutorialLevelsHoldTheSpawnerUntilTheDialogIsClosed(int level, int dialog)
     {
         PlayLevel(level);
         var story = Find<UIStoryManager>();
@@ -73,7 +73,7 @@ public class UiTests : GameTest
     }
 
     [Fact]
-    public void L10_MissionsLuckyRateAndShopDialogsHoldTheSpawnerUntilClosed()
+    public void MissionsLuckyRateAndShopDialogsHoldTheSpawnerUntilClosed()
     {
         PlayLevel(2);
         var story = Find<UIStoryManager>();
